@@ -1,0 +1,14 @@
+using Welririx.Core;
+
+namespace Welririx.Billing
+{
+	/// <summary>
+	/// An account (cycle) group, loaded by its code.
+	/// </summary>
+	public interface IAccountGroup
+	{
+		string Code { get; set; }
+
+		Result LoadByKey();
+	}
+}
