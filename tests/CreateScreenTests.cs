@@ -16,7 +16,7 @@ namespace Welririx.Billing.Tests
 
 			Assert.Contains("result: Success", steps[0]);
 			Assert.Contains("view ~/ReconcileAccount.aspx", steps[0]);
-			Assert.Contains("uccReconcileSchedule\n    ReconcileAccountRunSchedule", steps[0].Replace("\r", ""));
+			Assert.Contains("uccReconcileSchedule\n    ReconcileAccountRunSchedule", steps[0]);
 			Assert.Contains("ebReconcileRunStartDateTime = \"\" (disabled)", steps[0]);
 		}
 
@@ -27,7 +27,7 @@ namespace Welririx.Billing.Tests
 				+ "set rbProcessingMethod 1\nOnProcessingMethodChange @rbProcessingMethod\n"
 				+ "set rbProcessingMethod 0\nOnProcessingMethodChange @rbProcessingMethod\n");
 
-			Assert.Contains("ebReconcileRunStartDateTime = \"\"\n", steps[2].Replace("\r", ""));
+			Assert.Contains("ebReconcileRunStartDateTime = \"\"\n", steps[2]);
 			Assert.Contains("ebReconcileRunStartDateTime = \"\" (disabled)", steps[4]);
 		}
 

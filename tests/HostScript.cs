@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Web.Hosting;
 using Welririx.UI.Web.Hosting;
 
@@ -24,8 +26,7 @@ namespace Welririx.Billing.Tests
 		/// <summary>What the host printed for each line of p_Script, in order.</summary>
 		public static string[] Steps(string p_Script)
 		{
-			string output = Run(p_Script);
-			return output.Split(new[] { "> " }, StringSplitOptions.RemoveEmptyEntries);
+			return Regex.Split(Run(p_Script).Replace("\r", ""), "^> ", RegexOptions.Multiline).Skip(1).ToArray();
 		}
 
 		public static string Run(string p_Script)

@@ -113,8 +113,14 @@ namespace Welririx.UI.Web.Hosting
 					return applet == null ? new Result(this, 0, ResultSeverity.Error, "No applet " + p_Args[0] + ".") : applet.Start(p_Args.Skip(1).ToArray<object>());
 				case "sql":
 					using (IDbConnection connection = ProductDatabase.Open())
+					using (IDbCommand command = ProductDatabase.CreateCommand(connection, p_Args[0]))
+					using (IDataReader reader = command.ExecuteReader())
 					{
-						m_Out.AppendLine("rows: " + ProductDatabase.Execute(connection, p_Args[0]));
+						while (reader.Read())
+						{
+							m_Out.AppendLine("| " + string.Join(" | ", Enumerable.Range(0, reader.FieldCount).Select(i => Converter.CastToString(reader.GetValue(i)))) + " |");
+						}
+						m_Out.AppendLine("rows: " + (reader.FieldCount > 0 ? "read" : reader.RecordsAffected.ToString()));
 					}
 					return Result.Success;
 				case "show":
@@ -258,7 +264,11 @@ namespace Welririx.UI.Web.Hosting
 		private static string Describe(Control p_Control)
 		{
 			string text = p_Control.ID;
-			if (p_Control is EditBox || p_Control is Label || p_Control is ListControl || p_Control is SearchRange)
+			if (p_Control is EditBox)
+			{
+				text += " = \"" + ((EditBox)p_Control).Text + "\"";
+			}
+			else if (p_Control is Label || p_Control is ListControl || p_Control is SearchRange)
 			{
 				text += " = \"" + Controls.Page.GetValue(p_Control) + "\"";
 			}
