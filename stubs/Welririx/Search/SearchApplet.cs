@@ -41,7 +41,7 @@ namespace Welririx.Search
 			NavigationBar navBar = new NavigationBar { ID = "SearchDefaultNavBar" };
 			navBar.Controls.Add(new Button { ID = "SearchButton", Text = "Search" });
 			navBar.Controls.Add(new Button { ID = "SearchSelectButton", Text = "Select" });
-			Page.Form.Controls.Add(navBar);
+			(Page.Form ?? (System.Web.UI.Control)Page).Controls.Add(navBar);
 			if (res.IsSuccess && m_SearchNow)
 			{
 				res += PerformSearch();

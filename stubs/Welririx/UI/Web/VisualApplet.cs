@@ -50,6 +50,7 @@ namespace Welririx.UI.Web
 		private readonly Dictionary<string, object> m_State = new Dictionary<string, object>();
 		private readonly ComponentList m_CompList = new ComponentList();
 		private readonly ViewContext m_VContext = new ViewContext();
+		private readonly Dictionary<Control, object> m_Bound = new Dictionary<Control, object>();
 		private string m_PendingView;
 		private VisualApplet m_Opener;
 		private EventDelegate m_OnClose;
@@ -347,27 +348,39 @@ namespace Welririx.UI.Web
 			return valid;
 		}
 
-		/// <summary>Copies the enabled bound boxes and lists into their component fields.</summary>
+		/// <summary>Copies the enabled bound boxes and lists into their component fields, and notes the fields' values.</summary>
 		private void BindToComponents()
 		{
+			m_Bound.Clear();
 			foreach (WebControl control in BoundControls().Where(c => (c is EditBox || c is ListControl) && c.Enabled))
 			{
 				SetField(control.Attributes["Field"], Page.GetValue(control));
 			}
+			foreach (WebControl control in BoundControls())
+			{
+				m_Bound[control] = FieldValue(control);
+			}
 		}
 
-		/// <summary>Copies the component fields into the controls bound to them.</summary>
+		/// <summary>Copies the component fields an event changed into the controls bound to them, and every field into new controls.</summary>
 		private void BindToControls()
 		{
 			foreach (WebControl control in BoundControls())
 			{
-				object owner;
-				PropertyInfo property = FieldProperty(control.Attributes["Field"], out owner);
-				if (property != null)
+				object before;
+				object value = FieldValue(control);
+				if (value != null && (!m_Bound.TryGetValue(control, out before) || !value.Equals(before)))
 				{
-					Page.SetValue(control, property.GetValue(owner, null));
+					Page.SetValue(control, value);
 				}
 			}
+		}
+
+		private object FieldValue(WebControl p_Control)
+		{
+			object owner;
+			PropertyInfo property = FieldProperty(p_Control.Attributes["Field"], out owner);
+			return property != null ? property.GetValue(owner, null) : null;
 		}
 
 		private IEnumerable<WebControl> BoundControls()
