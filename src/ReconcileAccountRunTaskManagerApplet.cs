@@ -98,8 +98,8 @@ namespace Welririx.Billing
 				XmlSerializer serializer = new XmlSerializer(typeof(ReconcileRunTaskCondition));
 				StringReader sr = null;
 
-				// An empty config keeps the current m_ReconcileRunConfig, which is still written
-				// back to state.
+				// An empty config is a new task: it gets a new condition with the defaults, which
+				// is written back to state.
 				if (value.Length > 0)
 				{
 					sr = new StringReader(value);
@@ -109,6 +109,11 @@ namespace Welririx.Billing
 					settings.DtdProcessing = DtdProcessing.Prohibit;
 					settings.XmlResolver = null;
 					m_ReconcileRunConfig = (ReconcileRunTaskCondition)serializer.Deserialize(XmlReader.Create(sr, settings));			
+				}
+				else
+				{
+					m_ReconcileRunConfig = new ReconcileRunTaskCondition();
+					SetReconcileRunTaskCondition();
 				}
 
 				SaveStateValue (m_SVRECONCILERUNTASKCONDITION, m_ReconcileRunConfig);			

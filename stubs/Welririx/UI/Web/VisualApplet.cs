@@ -175,20 +175,21 @@ namespace Welririx.UI.Web
 			{
 				ParameterInfo[] parameters = method.GetParameters();
 				bool isParams = parameters.Length > 0 && parameters.Last().IsDefined(typeof(ParamArrayAttribute), false);
-				if (parameters.Length == p_Args.Length || (isParams && p_Args.Length >= parameters.Length - 1))
+				int inputs = parameters.Count(p => !p.IsOut);
+				if (inputs == p_Args.Length || (isParams && p_Args.Length >= inputs - 1))
 				{
 					try
 					{
 						p_Converted = new object[parameters.Length];
-						for (int i = 0; i < parameters.Length; i++)
+						for (int i = 0, arg = 0; i < parameters.Length; i++)
 						{
 							if (isParams && i == parameters.Length - 1)
 							{
-								p_Converted[i] = p_Args.Skip(i).ToArray();
+								p_Converted[i] = p_Args.Skip(arg).ToArray();
 							}
 							else if (!parameters[i].IsOut)
 							{
-								p_Converted[i] = ConvertArgument(p_Args[i], parameters[i].ParameterType);
+								p_Converted[i] = ConvertArgument(p_Args[arg++], parameters[i].ParameterType);
 							}
 						}
 						return method;
