@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.Linq;
@@ -192,29 +191,11 @@ namespace Welririx.Billing
 
 			string l_strGroupCode = m_objAccountGroup.Code;
 			string l_strSubGroupCode = m_objAccountSubGroup.Code;
-			string l_strSql = "SELECT COUNT(*) FROM Account WHERE 1 = 1";
-			List<object> l_lstValues = new List<object>();
-			if (!string.IsNullOrEmpty(m_strFromAccountNumber))
-			{
-				l_strSql += " AND Number >= @p" + l_lstValues.Count;
-				l_lstValues.Add(m_strFromAccountNumber);
-			}
-			if (!string.IsNullOrEmpty(m_strToAccountNumber))
-			{
-				l_strSql += " AND Number <= @p" + l_lstValues.Count;
-				l_lstValues.Add(m_strToAccountNumber);
-			}
-			if (!string.IsNullOrEmpty(l_strGroupCode))
-			{
-				l_strSql += " AND GroupCode = @p" + l_lstValues.Count;
-				l_lstValues.Add(l_strGroupCode);
-			}
-			if (!string.IsNullOrEmpty(l_strSubGroupCode))
-			{
-				l_strSql += " AND SubGroupCode = @p" + l_lstValues.Count;
-				l_lstValues.Add(l_strSubGroupCode);
-			}
-			int l_iAccounts = Converter.CastToInt(ProductDatabase.Query(l_strSql, l_lstValues.ToArray()).Rows[0][0]);
+			// An empty limit leaves that side of the range, the group or the subgroup open.
+			int l_iAccounts = Converter.CastToInt(ProductDatabase.Query(
+				"SELECT COUNT(*) FROM Account WHERE (COALESCE(@p0, '') = '' OR Number >= @p0) AND (COALESCE(@p1, '') = '' OR Number <= @p1) " +
+				"AND (COALESCE(@p2, '') = '' OR GroupCode = @p2) AND (COALESCE(@p3, '') = '' OR SubGroupCode = @p3)",
+				m_strFromAccountNumber, m_strToAccountNumber, l_strGroupCode, l_strSubGroupCode).Rows[0][0]);
 
 			if (l_iAccounts == 0)
 			{

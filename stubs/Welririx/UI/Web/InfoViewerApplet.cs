@@ -2,7 +2,6 @@
 // with next and previous to move to another record.
 using System.Linq;
 using System.Reflection;
-using System.Web.UI;
 using Welririx.Core;
 using Welririx.UI.Web.Controls;
 
@@ -65,9 +64,7 @@ namespace Welririx.UI.Web
 			{
 				other.Controls.Clear();
 			}
-			Control view = Page.LoadControl(p_Url);
-			view.ID = System.IO.Path.GetFileNameWithoutExtension(p_Url);
-			tab.Controls.Add(view);
+			tab.Controls.Add(LoadUserControl(Page, p_Url));
 			return Result.Success;
 		}
 	}

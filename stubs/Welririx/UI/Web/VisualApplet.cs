@@ -256,7 +256,8 @@ namespace Welririx.UI.Web
 			}
 		}
 
-		private static Control LoadUserControl(Page p_Page, string p_Url)
+		/// <summary>The view (.ascx) p_Url, its ID its file name.</summary>
+		internal static Control LoadUserControl(Page p_Page, string p_Url)
 		{
 			Control view = p_Page.LoadControl(p_Url);
 			view.ID = Path.GetFileNameWithoutExtension(p_Url);
