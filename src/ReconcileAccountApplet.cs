@@ -279,7 +279,7 @@ namespace Welririx.Billing
                     string l_strAccountNumber = Converter.CastToString(l_Row.Cells["Account.Number"].Value);
                     // The account number is read from the "Account.Number" cell of the first
                     // selected row.
-                    l_Result += SetControlValue(VContext.SourceID, l_strAccountNumber);
+                    l_Result += SetControlValue(GetDecoratedName(VContext.SourceID), l_strAccountNumber);
                 }
             }
             return l_Result;
@@ -503,9 +503,10 @@ namespace Welririx.Billing
                     l_Result += l_RR.CreateReconcileRun(l_htReconcileScheduledTaskInfo, ref l_RunId, ref l_Success);
 
 
-                    if (l_IsScheduled)
+                    if (l_IsScheduled && l_Result.IsSuccess && l_Success)
                     {
-                        // The schedule is handed to the batch manager only for scheduled runs.
+                        // The schedule is handed to the batch manager only for scheduled runs that
+                        // were created.
                         BatchManagerProxy.EnqueueWelririxBatchTask(l_RR.Schedule);
                     }
 
@@ -688,10 +689,10 @@ namespace Welririx.Billing
                     // The status text starts empty, and empty is what is shown for unlisted
                     // statuses.
                     string l_strTaskStatus = NullDefault.StringDefault;
-                    // Pending, ready and suspended tasks all show " ...Scheduled.". Halted and
-                    // halting show "Halting...". Any other status leaves the text empty.
+                    // Pending and suspended tasks show " ...Scheduled.", a ready task
+                    // "Intializing...". Halted and halting show "Halting...". Any other status
+                    // leaves the text empty.
                     if (l_objReconcileRun.Schedule.TaskStatus == BatchTaskStatus.c_PENDING 
-                        || l_objReconcileRun.Schedule.TaskStatus ==BatchTaskStatus.c_TASKSTATUS_READY
                         ||    l_objReconcileRun.Schedule.TaskStatus == BatchTaskStatus.c_TASKSTATUS_SUSPENDED)
                     {
                         // The leading space and dots are part of the text shown beside the

@@ -98,7 +98,7 @@ namespace Welririx.Billing
           // here.
           GridState.GridRow selectedRow = gridState.SelectedRows[0];
           string p_value = Converter.CastToString(selectedRow.Cells["Account.Number"].Value);
-          result += this.SetControlValue(this.VContext.SourceID, p_value);
+          result += this.SetControlValue(this.GetDecoratedName(this.VContext.SourceID), p_value);
         }
       }
       return result;
@@ -132,7 +132,7 @@ namespace Welririx.Billing
         {
           GridState.GridRow selectedRow = objgridStateSelected.SelectedRows[0];
           int reconcileRunKey = Converter.CastToInt(selectedRow.Cells["ReconcileRun.ReconcileRunKey"].Value);
-          success = this.SetControlValue(this.VContext.SourceID, reconcileRunKey);
+          success = this.SetControlValue(this.GetDecoratedName(this.VContext.SourceID), reconcileRunKey);
         }
       }
       return success;

@@ -209,7 +209,7 @@ namespace Welririx.Billing
 
 					string sAccountNumber = Converter.CastToString(gvRow.Cells["Account.Number"].Value);
 
-                    res += SetControlValue(VContext.SourceID, sAccountNumber);
+                    res += SetControlValue(GetDecoratedName(VContext.SourceID), sAccountNumber);
 				}
 			}
 	

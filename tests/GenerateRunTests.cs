@@ -96,12 +96,14 @@ namespace Welririx.Billing.Tests
 		}
 
 		[Fact]
-		public void GenerateForNoAccountsShowsTheMessageAndStoresNothing()
+		public void GenerateForNoAccountsShowsTheMessageAndStoresAndQueuesNothing()
 		{
-			string[] steps = HostScript.Steps(Data + "set ebGroup G2\nset ebSubgroup S2\nOnClickGenerate @btnGenerate\nsql \"SELECT COUNT(*) FROM ReconcileRun\"\n");
+			string[] steps = HostScript.Steps(Data + "set ebGroup G2\nset ebSubgroup S2\nOnClickGenerate @btnGenerate\nsql \"SELECT COUNT(*) FROM ReconcileRun\"\n"
+				+ "sql \"SELECT COUNT(*) FROM BatchLog\"\n");
 
 			Assert.Contains("message box Warning: 3 No accounts", steps[6]);
 			Assert.Contains("| 1 |", steps[7]);
+			Assert.Contains("| 0 |", steps[8]);
 		}
 
 		[Fact]
