@@ -51,7 +51,7 @@ namespace Welririx.Billing
         ///Application Controls
         private const string m_UCCSCHEDULE                           = "uccReconcileSchedule";
         private const string m_UCCSPROGRESS                          = "uccReconcileRunProgress";
-        private const string m_FROMACCOUNTNUMBEREDitBox              = "ebFromAccountNumber";
+        private const string m_FROMACCOUNTNUMBEREditBox              = "ebFromAccountNumber";
         private const string m_TOACCOUNTNUMBEREditBox                = "ebToAccountNumber";
         private const string m_GROUPEditBox                          = "ebGroup";
         private const string m_SUBGROUPEditBox                       = "ebSubgroup";
@@ -67,7 +67,7 @@ namespace Welririx.Billing
         const string _STARTDATETIME_ControlId                        = "ebReconcileRunStartDateTime"; 
         const string _PROCESSMETHOD_ControlID                        = "rbProcessingMethod";
 
-        private const string m_ASSETNUMBERPOPUPMoniker               = "Welririx.Billing.AccountNumberPopupApplet";
+        private const string m_ACCOUNTNUMBERPOPUPMoniker               = "Welririx.Billing.AccountNumberPopupApplet";
         private const string m_INFOVIEWERAPPLETMoniker               = "Welririx.Billing.ReconcileAccountRunInfoviewerApplet";
 
         //Session Variables
@@ -214,11 +214,11 @@ namespace Welririx.Billing
 
             // DefaultClearRule clears the same component that RenderCreateReconcileRun clears, but
             // keeps the current view.
-            IReconcileRun p_objReconcileRun = CompList.GetByID(m_RECONCILERUN) as IReconcileRun;
+            IReconcileRun l_objReconcileRun = CompList.GetByID(m_RECONCILERUN) as IReconcileRun;
 
-            if (p_objReconcileRun != null)
+            if (l_objReconcileRun != null)
             {
-                p_objReconcileRun.Clear();
+                l_objReconcileRun.Clear();
             }
             else
             {
@@ -250,7 +250,7 @@ namespace Welririx.Billing
            // The value of the control that raised the event is passed to the popup.
            // OnAccountNumberPopupClosed then writes the chosen number back into that same source
            // control.
-           l_Result += CallChildApplet(m_ASSETNUMBERPOPUPMoniker, new EventDelegate(OnAccountNumberPopupClosed),
+           l_Result += CallChildApplet(m_ACCOUNTNUMBERPOPUPMoniker, new EventDelegate(OnAccountNumberPopupClosed),
                                        l_strContextSourceValue);
                                          
                        
@@ -557,11 +557,11 @@ namespace Welririx.Billing
                               {
                                   // The range, group, subgroup and start date inputs are turned
                                   // off only after the progress view swapped in without error.
-                                  l_Result += DisableControlAttribute(m_FROMACCOUNTNUMBEREDitBox, false);
-                                  l_Result += DisableControlAttribute(m_TOACCOUNTNUMBEREditBox, false);
-                                  l_Result += DisableControlAttribute(m_GROUPEditBox, false);
-                                  l_Result += DisableControlAttribute(m_SUBGROUPEditBox, false);
-                                  l_Result += DisableControlAttribute(m_STARTDATETIMEEditBox, false);                  
+                                  l_Result += SetControlEnabled(m_FROMACCOUNTNUMBEREditBox, false);
+                                  l_Result += SetControlEnabled(m_TOACCOUNTNUMBEREditBox, false);
+                                  l_Result += SetControlEnabled(m_GROUPEditBox, false);
+                                  l_Result += SetControlEnabled(m_SUBGROUPEditBox, false);
+                                  l_Result += SetControlEnabled(m_STARTDATETIMEEditBox, false);                  
                               }    
                         }                    
                         // After any successful creation, Generate is disabled, whether the run
@@ -1017,18 +1017,18 @@ namespace Welririx.Billing
 
 
         /// <summary>
-        /// Disable Control Attribute
+        /// Enable or disable a control
         /// </summary>
         /// <param name="p_sControlID"></param>
-        /// <param name="p_Attribute"></param>
+        /// <param name="p_Enabled"></param>
         /// <returns></returns>
-        private Result DisableControlAttribute(string p_sControlID, bool p_Attribute)
+        private Result SetControlEnabled(string p_sControlID, bool p_Enabled)
         {
             Result l_Result = Result.Success;
 
-            // Despite the method name, p_Attribute is written straight into "enabled". Passing
-            // false disables the control and passing true enables it.
-            l_Result += Page.AddCommand(new CmdSetControlAttribute(GetDecoratedName(p_sControlID), "enabled", p_Attribute));
+            // p_Enabled is written straight into "enabled". Passing false disables the control and
+            // passing true enables it.
+            l_Result += Page.AddCommand(new CmdSetControlAttribute(GetDecoratedName(p_sControlID), "enabled", p_Enabled));
 
             return l_Result;
         }

@@ -15,7 +15,7 @@ namespace Welririx.Billing
   public class ReconcileAccountLookupApplet : SearchApplet
   {
     private const string m_RECONCILERUNLOOKUPPAGE = "ReconcileAccountLookup.ascx";
-    private const string m_ASSETNUMBERPOPUPMoniker = "Welririx.Billing.AccountNumberPopupApplet";
+    private const string m_ACCOUNTNUMBERPOPUPMoniker = "Welririx.Billing.AccountNumberPopupApplet";
     private const string m_RECONCILERUNPOPUPApplet = "Welririx.Billing.ReconcileAccountRunSearchPopupApplet";
     private const string m_PRODUCTFAMILY = "Billing";
     private const string m_RECONCILERUNKEYEditBox = "ebReconcileRunKey";
@@ -78,7 +78,7 @@ namespace Welririx.Billing
       // open with that account number.
       string str = Converter.CastToString(this.GetControlValue(this.GetDecoratedName(this.VContext.SourceID)));
       Result result2 = result1;
-      string p_moniker = m_ASSETNUMBERPOPUPMoniker;
+      string p_moniker = m_ACCOUNTNUMBERPOPUPMoniker;
       object[] p_args = new object[1]{ str };
       result1 = result2 + this.CallChildApplet(p_moniker, new EventDelegate(this.OnAccountNumberPopupClosed), p_args);
       return result1;

@@ -34,7 +34,7 @@ namespace Welririx.Billing
             public const long NULLComponent = 0;
             public const long NODATAFound = 2;
             public const long EXCEPTIONReconcileRun = 3;
-            public const long FAILEDOperaton = 4;
+            public const long FAILEDOperation = 4;
             public static long NOTFOUNDControl = 5;
         }
 
@@ -71,7 +71,7 @@ namespace Welririx.Billing
         const string m_RECONCILERUNPROGRESSUCC = "uccReconcileRunProgress";
         const string m_EXCEPTIONSGRID_ControlID = "grdException";
 
-        const string m_SYSYTEMEXCEPTIONGRID = "grdSystemExceptions";
+        const string m_SYSTEMEXCEPTIONGRID = "grdSystemExceptions";
         const string m_RECONCILEDACCOUNTSGRID = "grdReconciledAccounts";
         const string m_BATCHLOGSGRID = "grdBatchLog";
 
@@ -487,7 +487,7 @@ namespace Welririx.Billing
                 }
                 else
                 {
-                    objResult += new Result(this, AppletResultCodes.FAILEDOperaton, ResultSeverity.Error, "Unable to Swap ReconcileAccountRunInfoviewerStatus in CompList in RenderStatus().");
+                    objResult += new Result(this, AppletResultCodes.FAILEDOperation, ResultSeverity.Error, "Unable to Swap ReconcileAccountRunInfoviewerStatus in CompList in RenderStatus().");
                 }
             }
             else
@@ -523,7 +523,7 @@ namespace Welririx.Billing
                 }
                 else
                 {
-                    objResult += new Result(this, AppletResultCodes.FAILEDOperaton, ResultSeverity.Error, "Unable to Swap ReconcileAccountRunInfoviewerException in CompList in RenderException().");
+                    objResult += new Result(this, AppletResultCodes.FAILEDOperation, ResultSeverity.Error, "Unable to Swap ReconcileAccountRunInfoviewerException in CompList in RenderException().");
                 }
             }
             else
@@ -579,7 +579,7 @@ namespace Welririx.Billing
             }
             else
             {
-                objResult += new Result(this, AppletResultCodes.FAILEDOperaton, ResultSeverity.Error, "Unable to Swap ReconcileAccountRunInfoviewerException in CompList in RenderException().");
+                objResult += new Result(this, AppletResultCodes.FAILEDOperation, ResultSeverity.Error, "Unable to Swap ReconcileAccountRunInfoviewerException in CompList in RenderException().");
             }
             return objResult;
         }
@@ -717,12 +717,12 @@ namespace Welririx.Billing
             string strElapsedTimeLabel = NullDefault.StringDefault;
             string strCompletionTimeLabel = NullDefault.StringDefault;
             // These fallback texts are shown when the run has no initiation date.
-            string strInitiatorLabel = "unknown date";
+            string strInitiatedDateLabel = "unknown date";
             string strInitiatedTimeLabel = "unknown time";
 
             if (p_objReconcileRun.InitiatedDateTime != NullDefault.DateTimeDefault)
             {
-                strInitiatorLabel = p_objReconcileRun.InitiatedDateTime.ToShortDateString();
+                strInitiatedDateLabel = p_objReconcileRun.InitiatedDateTime.ToShortDateString();
                 strInitiatedTimeLabel = p_objReconcileRun.InitiatedDateTime.ToShortTimeString();
             }
 
@@ -746,11 +746,11 @@ namespace Welririx.Billing
             // schedule key of 1 always takes the "Start" branch.
             if (p_objReconcileRun.Schedule.ScheduleKey != 1 && DateTime.Compare(p_objReconcileRun.Schedule.TimeSchedule.StartingDate, ServerApplication.GetDateNow()) > 0)
             {
-                objResult += ServerApplication.Strings.LoadLocalString(ref strScheduleLabel, this, "IsScheduled", strInitiatorLabel, strInitiatedTimeLabel, strInitiator);
+                objResult += ServerApplication.Strings.LoadLocalString(ref strScheduleLabel, this, "IsScheduled", strInitiatedDateLabel, strInitiatedTimeLabel, strInitiator);
             }
             else
             {
-                objResult += ServerApplication.Strings.LoadLocalString(ref strScheduleLabel, this, "Start", strInitiatorLabel, strInitiatedTimeLabel, strInitiator, strElapsedTimeLabel);
+                objResult += ServerApplication.Strings.LoadLocalString(ref strScheduleLabel, this, "Start", strInitiatedDateLabel, strInitiatedTimeLabel, strInitiator, strElapsedTimeLabel);
             }
 
 
@@ -871,11 +871,11 @@ namespace Welririx.Billing
         /// </summary>
         private void GetStringStateValue(string p_strStateObject, ref string p_strStateValue)
         {
-            object objResult = GetStateValue(p_strStateObject);
+            object objStateValue = GetStateValue(p_strStateObject);
 
-            if (objResult != null)
+            if (objStateValue != null)
             {
-                p_strStateValue = Converter.CastToString(objResult);
+                p_strStateValue = Converter.CastToString(objStateValue);
             }
         }
 
@@ -891,7 +891,7 @@ namespace Welririx.Billing
                 // first, can apply the grid's sort.
                 FreeFormPager objPager = ProcessLog.GetSystemExceptions(objReconcileRun.ReconcileRunKey, UserExceptionProcessType.RECONCILE);
                 objPager.BeforePage += new EventHandler<PagerEventArgs>(OnBeforeSystemExceptionGridPage);
-                objResult += BindGrid(m_SYSYTEMEXCEPTIONGRID, objPager);
+                objResult += BindGrid(m_SYSTEMEXCEPTIONGRID, objPager);
             }
             else
             {
@@ -907,25 +907,25 @@ namespace Welririx.Billing
 
             try
             {
-                GridState grdState = GetControlValContaining<GridState>(m_SYSYTEMEXCEPTIONGRID);
-                FreeFormPager pgrItemMaster = sender as FreeFormPager;
+                GridState grdState = GetControlValContaining<GridState>(m_SYSTEMEXCEPTIONGRID);
+                FreeFormPager pgrSystemExceptions = sender as FreeFormPager;
 
-                if (pgrItemMaster != null)
+                if (pgrSystemExceptions != null)
                 {
                     // Only the first sort entry is used. The ORDER BY is built only when the sort
                     // field matches an ID of a grid column, so a field that is not a column leaves
                     // OrderBy unchanged.
-                    if (pgrItemMaster.CurrentSort != null && pgrItemMaster.CurrentSort.Length > 0)
+                    if (pgrSystemExceptions.CurrentSort != null && pgrSystemExceptions.CurrentSort.Length > 0)
                     {
-                        string sortField = pgrItemMaster.CurrentSort[0].Field;
+                        string sortField = pgrSystemExceptions.CurrentSort[0].Field;
                         foreach (GridColumn col in grdState.Columns)
                         {
                             if (sortField == col.ID)
                             {
-                                if (pgrItemMaster.CurrentSort[0].Direction == OrderByDirection.ASC)
-                                    pgrItemMaster.OrderBy = String.Format(_SortAsc, col.ID);
+                                if (pgrSystemExceptions.CurrentSort[0].Direction == OrderByDirection.ASC)
+                                    pgrSystemExceptions.OrderBy = String.Format(_SortAsc, col.ID);
                                 else
-                                    pgrItemMaster.OrderBy = String.Format(_SortDesc, col.ID);
+                                    pgrSystemExceptions.OrderBy = String.Format(_SortDesc, col.ID);
                                 break;
                             }
                         }
@@ -980,15 +980,15 @@ namespace Welririx.Billing
             
             if (objReconcileRun != null && objAccountCollection != null)
             {
-                FreeFormPager objReconcileExceptionsPager = new FreeFormPager();
-                objResult += objAccountCollection.LoadReconciledAccounts(objReconcileRun.ReconcileRunKey, ref objReconcileExceptionsPager);
-                objReconcileExceptionsPager.AfterPage += new EventHandler<PagerEventArgs>(AfterDataSourcePage);
+                FreeFormPager objReconciledAccountsPager = new FreeFormPager();
+                objResult += objAccountCollection.LoadReconciledAccounts(objReconcileRun.ReconcileRunKey, ref objReconciledAccountsPager);
+                objReconciledAccountsPager.AfterPage += new EventHandler<PagerEventArgs>(AfterDataSourcePage);
                 // Auto paging is turned off while binding, so the bind does not fire
                 // AfterDataSourcePage and bind again. It is turned back on afterwards, so later
                 // page changes rebind through that handler.
-                objReconcileExceptionsPager.DisableAutoPage();
-                objResult += BindGrid(m_RECONCILEDACCOUNTSGRID, objReconcileExceptionsPager);
-                objReconcileExceptionsPager.EnableAutoPage();
+                objReconciledAccountsPager.DisableAutoPage();
+                objResult += BindGrid(m_RECONCILEDACCOUNTSGRID, objReconciledAccountsPager);
+                objReconciledAccountsPager.EnableAutoPage();
             }
             else
             {

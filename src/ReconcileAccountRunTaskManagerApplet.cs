@@ -25,13 +25,13 @@ namespace Welririx.Billing
 	
 		private const string m_SUBGROUPMoniker					= "Welririx.Billing.SubGroup";
 
-		private const string m_ASSETNUMBERPOPUPMoniker			= "Welririx.Billing.AccountNumberPopupApplet";
+		private const string m_ACCOUNTNUMBERPOPUPMoniker			= "Welririx.Billing.AccountNumberPopupApplet";
 
 		private const string m_ReconcileRunTASKXMLNode			= "ReconcileRunInputs";
 
 		private const string m_SVRECONCILERUNTASKCONDITION		= "ReconcileRunTaskCondition";
 
-		private const string m_RECONCILERUN						= "Welririx.Billing.ReconcileRun";
+		private const string m_RECONCILERUNMoniker				= "Welririx.Billing.ReconcileRun";
 
 		private const string m_FROMACCOUNTNUMBEREditBox			= "ebFromAccountNumber";
 
@@ -185,7 +185,7 @@ namespace Welririx.Billing
 			// the box that opened it.
 			string sAccountNumber = Converter.CastToString(GetControlValue(GetDecoratedName(VContext.SourceID)));
 
-			res += CallChildApplet(m_ASSETNUMBERPOPUPMoniker, 
+			res += CallChildApplet(m_ACCOUNTNUMBERPOPUPMoniker, 
 				new EventDelegate(OnAccountNumberPopupClosed), sAccountNumber);
 
 			return res;
@@ -454,19 +454,19 @@ namespace Welririx.Billing
 		{
 			Result res = Result.Success;
 
-			IReconcileRun objReconcileRun = NewComponent(m_RECONCILERUN, CurrentUser) as IReconcileRun;
+			IReconcileRun objReconcileRun = NewComponent(m_RECONCILERUNMoniker, CurrentUser) as IReconcileRun;
 			if (objReconcileRun != null)
 			{
-				System.Collections.Hashtable found = new System.Collections.Hashtable();
-				res += objReconcileRun.GetBillingBatchManagerConfigInfo(m_ReconcileRunTASKXMLNode, ref found);
+				System.Collections.Hashtable htConfigInfo = new System.Collections.Hashtable();
+				res += objReconcileRun.GetBillingBatchManagerConfigInfo(m_ReconcileRunTASKXMLNode, ref htConfigInfo);
 
 				if (res.IsSuccess)
 				{
 					// An empty config table is not an error; CommitInterval then stays at
 					// NullDefault.IntDefault.
-					if (found.Count > 0)
+					if (htConfigInfo.Count > 0)
 					{
-						object val = found["CommitNumber"];
+						object val = htConfigInfo["CommitNumber"];
 						if (val != null)
 						{
 							m_ReconcileRunConfig.CommitInterval = Converter.CastToInt(val);
