@@ -223,7 +223,7 @@ namespace Welririx.Billing
             else
             {
                 // A missing component is reported as an error Result rather than an exception.
-                l_Result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error,
+                l_Result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error,
                                        "Reconcile Run component is null in DefaultClearRule().");
             }                     
 
@@ -355,7 +355,7 @@ namespace Welririx.Billing
             }
             else
             {
-                l_Result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error,
+                l_Result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error,
                                        "Reconcile Run component is null in OnChangeGroup().");
             }
 
@@ -379,7 +379,7 @@ namespace Welririx.Billing
             }
             else
             {
-                l_Result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error,
+                l_Result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error,
                                        "Reconcile Run component is null in OnChangeSubGroup().");
             }
 
@@ -404,7 +404,7 @@ namespace Welririx.Billing
             }
             else
             {
-                l_Result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error,
+                l_Result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error,
                                                                       "Reconcile Run component is null in OnClickReconcileRunInfoviewer().");
             }
             return l_Result;
@@ -573,7 +573,7 @@ namespace Welririx.Billing
             }
             else
             {
-                l_Result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error,
+                l_Result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error,
                                        "Reconcile Run component is null in GenerateRun().");
             }
 
@@ -625,7 +625,7 @@ namespace Welririx.Billing
             }
             else
             {
-                l_Result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error,
+                l_Result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error,
                                        "Reconcile Run component is null in RefreshReconcileRun().");
             }
 
@@ -660,7 +660,7 @@ namespace Welririx.Billing
             // This returns an error Result rather than throwing. The message asks the user to
             // close and restart the run.
             Result l_Result = Result.Success;
-            l_Result += new Result(this, (long)ResultCodesApplet.EXCEPTIONReconcileRun, ResultSeverity.Error,
+            l_Result += new Result(this, ResultCodesApplet.EXCEPTIONReconcileRun, ResultSeverity.Error,
                        "Error occurred in Reconcile Run process. Close and restart Reconcile Run.");
             // The Result from this method is always an error.
             return l_Result;
@@ -720,7 +720,7 @@ namespace Welririx.Billing
             }
             else
             {
-                l_Result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error,
+                l_Result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error,
                                            "BillRun component is null in ProcessScheduleStatus");
             }
 
@@ -787,7 +787,7 @@ namespace Welririx.Billing
             }
             else
             {
-                l_Result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error,
+                l_Result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error,
                                        "ReconcileRun component is null in CalculateRunningValues");
             }
 
@@ -874,7 +874,7 @@ namespace Welririx.Billing
             }
             else
             {
-                l_Result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error,
+                l_Result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error,
                                        "Reconcile Run component is null in GetReconcileRunTaskServerDetail().");
             }
             return l_Result;
@@ -912,7 +912,7 @@ namespace Welririx.Billing
                 }
                 else
                 {
-                    l_Result += new Result(this, (long)ResultCodesApplet.NOCONTROLFound, ResultSeverity.Error,
+                    l_Result += new Result(this, ResultCodesApplet.NOCONTROLFound, ResultSeverity.Error,
                                            "GetFormControlValue:- Unable to get " + p_strControlName +
                                            " control value in GetFormControlValue().");
                 }
@@ -963,13 +963,13 @@ namespace Welririx.Billing
                 // error.
                 if (!l_Result.IsSuccess)
                 {
-                    l_Result += new Result(this, (long)ResultCodesApplet.FAILOperation, ResultSeverity.Error,
+                    l_Result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error,
                                            "DisplayMessage() failed.");
                 }
             }
             else
             {
-                l_Result += new Result(this, (long)ResultCodesApplet.UNABLEToReadResource, ResultSeverity.Error,
+                l_Result += new Result(this, ResultCodesApplet.UNABLEToReadResource, ResultSeverity.Error,
                                        "Unable to read resource file in DisplayMessage().");
             }
 
@@ -1008,7 +1008,7 @@ namespace Welririx.Billing
             }
             else
             {
-                l_Result += new Result(this, (long)ResultCodesApplet.UNABLEToReadResourceFile, ResultSeverity.Error,
+                l_Result += new Result(this, ResultCodesApplet.UNABLEToReadResourceFile, ResultSeverity.Error,
                                        "Unable to read resource file in DisplayMessage().");
             }
 
@@ -1079,7 +1079,7 @@ namespace Welririx.Billing
             }
             else
             {
-                l_Result += new Result(this, (long)ResultCodesApplet.FAILOperation, ResultSeverity.Error,
+                l_Result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error,
                                        "Failed to allocate Memory to Account's object in ValidateAccountNumber().");
             }
             return l_Result;
@@ -1103,7 +1103,7 @@ namespace Welririx.Billing
             }
             else
             {
-                l_Result += new Result(this, (long)ResultCodesApplet.NOCONTROLFound, ResultSeverity.Error,
+                l_Result += new Result(this, ResultCodesApplet.NOCONTROLFound, ResultSeverity.Error,
                                        "ucc Reconcile Run Schedule not found in SwapSchedule().");
             }
             return l_Result;
@@ -1139,7 +1139,7 @@ namespace Welririx.Billing
             }
             else
             {
-                l_Result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error,
+                l_Result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error,
                                        "Null component AccountGroup in ValidateCycleGroup().");
             }
 
@@ -1175,7 +1175,7 @@ namespace Welririx.Billing
             }
             else
             {
-                l_Result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error,
+                l_Result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error,
                                        "Null component SubGroup in ValidateSubGroup().");
             }
 
@@ -1232,7 +1232,7 @@ namespace Welririx.Billing
             }
             else
             {
-                l_Result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error,
+                l_Result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error,
                                        "Reconcile Run component is null in SetReconcileRunCompletionTime()");
             }
             return l_Result;
@@ -1260,7 +1260,7 @@ namespace Welririx.Billing
             else
             {
                 // A missing component stops the view change below.
-                l_Result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error,
+                l_Result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error,
                                        "Reconcile Run component is null in RenderCreateReconcileRun");
             }
 

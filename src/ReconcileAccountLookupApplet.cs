@@ -148,12 +148,12 @@ namespace Welririx.Billing
         // it would throw.
         foreach (Welririx.UI.Web.Controls.Button button in control.Controls)
         {
-          if (button.ID.ToString().Equals(m_SEARCHSELECTButton))
+          if (button.ID.Equals(m_SEARCHSELECTButton))
             button.Visible = false;
         }
       }
       else
-        result += new Result(this, 0L, ResultSeverity.Error, "Navigation Bar control [SearchDefaultNavBar] could not be referenced in SetNavigationBarButtons().");
+        result += new Result(this, ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error, "Navigation Bar control [SearchDefaultNavBar] could not be referenced in SetNavigationBarButtons().");
       return result;
     }
 

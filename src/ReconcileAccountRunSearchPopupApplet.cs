@@ -105,13 +105,13 @@ namespace Welririx.Billing
 				if (iReconcileRunKey != NullDefault.IntDefault)
 				{
 					dbOperativeCollection.Add(new IDOperativeByCommonID(m_PRODUCTFAMILY,
-						(string)"ReconcileRun.ReconcileRunKey",ComparisonOperator.Equal, iReconcileRunKey));
+						"ReconcileRun.ReconcileRunKey",ComparisonOperator.Equal, iReconcileRunKey));
 				}
 							
 				// Always added, so runs with key 1 or lower never appear, even when that key is
 				// typed.
 				dbOperativeCollection.Add(new IDOperativeByCommonID(m_PRODUCTFAMILY,
-					(string)"ReconcileRun.ReconcileRunKey",ComparisonOperator.GreaterThan, 1));
+					"ReconcileRun.ReconcileRunKey",ComparisonOperator.GreaterThan, 1));
 								
 				res += base.PerformSearch(dbOperativeCollection, false);
 			}
@@ -163,7 +163,7 @@ namespace Welririx.Billing
 				}
 				else
 				{
-					res += new Result(this, 0, ResultSeverity.Error,
+					res += new Result(this, ResultCodesApplet.FAILEDOperation, ResultSeverity.Error,
 						"GetFormControlValue:- Unable to get " + p_ControlName + 
 						" control value. in GetFormControlValue().");
 

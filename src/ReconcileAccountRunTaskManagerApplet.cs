@@ -224,7 +224,7 @@ namespace Welririx.Billing
 
 			if (!res.IsSuccess)
 			{
-				res += new Result(this, 1, ResultSeverity.Error,
+				res += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error,
 					"Control not found " + p_sControlID + " in AssignValueToControl().");
 			}
 
@@ -239,7 +239,7 @@ namespace Welririx.Billing
 
 			if (!res.IsSuccess)
 			{
-				res += new Result(this, 1, ResultSeverity.Error,
+				res += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error,
 					"Control not found " + p_sControlID + " in AssignValueToControl().");
 			}
 
@@ -389,7 +389,7 @@ namespace Welririx.Billing
 			}
 			else
 			{
-				res +=new Result(this, 1, ResultSeverity.Error,
+				res +=new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error,
 					"Control " + p_sControlID	+ " NOT FOUND in GetFormControlValue.");
 			}
 
@@ -443,7 +443,7 @@ namespace Welririx.Billing
 			}
 			else
 			{
-				res +=new Result(this, 0, ResultSeverity.Error,
+				res +=new Result(this, AppletResultCodes.NULLComponent, ResultSeverity.Error,
 					"ReconcileRunConfig is NULL in SetReconcileRunTaskCondition().");
 			}
 
@@ -486,7 +486,7 @@ namespace Welririx.Billing
 			}
 			else
 			{
-				res +=new Result(this, 0, ResultSeverity.Error,
+				res +=new Result(this, AppletResultCodes.NULLComponent, ResultSeverity.Error,
 					"ReconcileRun is NULL in SetReconcileRunTaskServerDetail().");
 			}
 
@@ -597,7 +597,7 @@ namespace Welririx.Billing
 			}
 			else
 			{
-				res +=new Result(this, 0, ResultSeverity.Error,
+				res +=new Result(this, AppletResultCodes.NULLComponent, ResultSeverity.Error,
 					"Null component AccountGroup in ValidateCycleGroup().");
 			}
 
@@ -623,7 +623,7 @@ namespace Welririx.Billing
 			}
 			else
 			{
-				res +=new Result(this, 0, ResultSeverity.Error,
+				res +=new Result(this, AppletResultCodes.NULLComponent, ResultSeverity.Error,
 					"Null component SubGroup in ValidateSubGroup().");
 			}
 
