@@ -26,9 +26,7 @@ namespace Welririx.Billing
     {
       get
       {
-        // The file name is repeated here instead of using m_RECONCILERUNLOOKUPPAGE, so both must
-        // change together.
-        return this.PagePath + "/ReconcileAccountLookup.ascx";
+        return this.PagePath + "/" + m_RECONCILERUNLOOKUPPAGE;
       }
     }
 
@@ -45,43 +43,40 @@ namespace Welririx.Billing
 
     protected override Result InitialLoad()
     {
-      Result result1 = Result.Success;
-      Result result2 = result1 + base.InitialLoad();
-      if (result2.IsSuccess)
+      Result result = Result.Success;
+      result += base.InitialLoad();
+      if (result.IsSuccess)
       {
         // Each step runs only if every earlier one succeeded, so a failed base load skips the
         // title and button setup.
-        result2 += this.SetViewTabTitle("Lookup Reconcile Run");
+        result += this.SetViewTabTitle("Lookup Reconcile Run");
       }
-      if (result2.IsSuccess)
+      if (result.IsSuccess)
       {
-        result2 += this.SetNavigationBarButtons();
+        result += this.SetNavigationBarButtons();
       }
-      return result2;
+      return result;
     }
 
     public override Result PerformSearch()
     {
-      Result result1 = Result.Success;
-      DBOperativeCollection p_selectOperatives = new DBOperativeCollection();
+      Result result = Result.Success;
+      DBOperativeCollection selectOperatives = new DBOperativeCollection();
       // A key of at least 1 matches every stored run, so the search always has a base filter
       // before the user's criteria are applied.
-      p_selectOperatives.Add(new IDOperativeByCommonID(m_PRODUCTFAMILY, "ReconcileRun.ReconcileRunKey", ComparisonOperator.GreaterThanOrEqual, 1));
-      Result result2 = result1 + base.PerformSearch(p_selectOperatives, false);
-      return result2;
+      selectOperatives.Add(new IDOperativeByCommonID(m_PRODUCTFAMILY, "ReconcileRun.ReconcileRunKey", ComparisonOperator.GreaterThanOrEqual, 1));
+      result += base.PerformSearch(selectOperatives, false);
+      return result;
     }
 
     public Result OnClickAccountNumberCustomPopup()
     {
-      Result result1 = Result.Success;
+      Result result = Result.Success;
       // The current value of whichever control raised the popup is passed on, so the popup can
       // open with that account number.
-      string str = Converter.CastToString(this.GetControlValue(this.GetDecoratedName(this.VContext.SourceID)));
-      Result result2 = result1;
-      string p_moniker = m_ACCOUNTNUMBERPOPUPMoniker;
-      object[] p_args = new object[1]{ str };
-      result1 = result2 + this.CallChildApplet(p_moniker, new EventDelegate(this.OnAccountNumberPopupClosed), p_args);
-      return result1;
+      string accountNumber = Converter.CastToString(this.GetControlValue(this.GetDecoratedName(this.VContext.SourceID)));
+      result += this.CallChildApplet(m_ACCOUNTNUMBERPOPUPMoniker, new EventDelegate(this.OnAccountNumberPopupClosed), accountNumber);
+      return result;
     }
 
     public Result OnAccountNumberPopupClosed(params object[] p_SelectedAccountInfo)
@@ -97,8 +92,8 @@ namespace Welririx.Billing
           // Only the first selected row is used; a grid state with no selected rows would throw
           // here.
           GridState.GridRow selectedRow = gridState.SelectedRows[0];
-          string p_value = Converter.CastToString(selectedRow.Cells["Account.Number"].Value);
-          result += this.SetControlValue(this.GetDecoratedName(this.VContext.SourceID), p_value);
+          string accountNumber = Converter.CastToString(selectedRow.Cells["Account.Number"].Value);
+          result += this.SetControlValue(this.GetDecoratedName(this.VContext.SourceID), accountNumber);
         }
       }
       return result;
@@ -106,24 +101,21 @@ namespace Welririx.Billing
 
     public Result OnClickReconcileRunCustomPopup()
     {
-      Result result1 = Result.Success;
+      Result result = Result.Success;
       // If no control whose name contains ebReconcileRunKey is found, no popup opens and success
       // is returned.
-      object controlValueContaining = this.GetControlValueContaining(m_RECONCILERUNKEYEditBox);
-      if (controlValueContaining != null)
+      object reconcileRunKeyValue = this.GetControlValueContaining(m_RECONCILERUNKEYEditBox);
+      if (reconcileRunKeyValue != null)
       {
-        int p_iReconcileRunKey = Converter.CastToInt(controlValueContaining);
-        Result result2 = result1;
-        string p_moniker = m_RECONCILERUNPOPUPApplet;
-        object[] p_args = new object[1] { p_iReconcileRunKey };
-        result1 = result2 + this.CallChildApplet(p_moniker, new EventDelegate(this.OnReconcileRunPopupClosed), p_args);
+        int reconcileRunKey = Converter.CastToInt(reconcileRunKeyValue);
+        result += this.CallChildApplet(m_RECONCILERUNPOPUPApplet, new EventDelegate(this.OnReconcileRunPopupClosed), reconcileRunKey);
       }
-      return result1;
+      return result;
     }
 
-    public Welririx.Core.Result OnReconcileRunPopupClosed(params object[] p_objReconcileRun)
+    public Result OnReconcileRunPopupClosed(params object[] p_objReconcileRun)
     {
-      Welririx.Core.Result success = Welririx.Core.Result.Success;
+      Result result = Result.Success;
       // A null or empty argument list leaves the field unchanged.
       if (p_objReconcileRun != null && p_objReconcileRun.Length > 0)
       {
@@ -132,10 +124,10 @@ namespace Welririx.Billing
         {
           GridState.GridRow selectedRow = objgridStateSelected.SelectedRows[0];
           int reconcileRunKey = Converter.CastToInt(selectedRow.Cells["ReconcileRun.ReconcileRunKey"].Value);
-          success = this.SetControlValue(this.GetDecoratedName(this.VContext.SourceID), reconcileRunKey);
+          result = this.SetControlValue(this.GetDecoratedName(this.VContext.SourceID), reconcileRunKey);
         }
       }
-      return success;
+      return result;
     }
 
     private Result SetNavigationBarButtons()

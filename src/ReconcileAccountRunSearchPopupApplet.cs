@@ -33,7 +33,7 @@ namespace Welririx.Billing
 		{
 			get
 			{
-				return this.PagePath + "/ReconcileAccountRunSearchPopup.ascx";
+				return this.PagePath + "/" + m_RECONCILERUNLOOKUPKEYSEARCHPage;
 			}
 		}
 
