@@ -67,7 +67,7 @@ namespace Welririx.Billing
         const string _STARTDATETIME_ControlId                        = "ebReconcileRunStartDateTime"; 
         const string _PROCESSMETHOD_ControlID                        = "rbProcessingMethod";
 
-        private const string m_ACCOUNTNUMBERPOPUPMoniker               = "Welririx.Billing.AccountNumberPopupApplet";
+        private const string m_ACCOUNTNUMBERPOPUPMoniker             = "Welririx.Billing.AccountNumberPopupApplet";
         private const string m_INFOVIEWERAPPLETMoniker               = "Welririx.Billing.ReconcileAccountRunInfoviewerApplet";
 
         //Session Variables
